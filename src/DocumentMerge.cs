@@ -309,8 +309,8 @@ namespace QuateVo
             // _generatedFile. The guid for a "frm" or "crt" link is the form or contract guid, not
             // the matter guid.
             db.SendQuery(db.ServiceName, "R", "where=esq.attachment.link_guid=" + _generatedFile.AssociatedMatterGuid 
-                +" and esq.attachment.link_table=" + _generatedFile.AssociatedLinkTable
-                +" and esq.attachment.file_name="+_generatedFile.HdxFilename, "",
+                +" and esq.attachment.link_table='" + _generatedFile.AssociatedLinkTable
+                +"' and esq.attachment.file_name='"+_generatedFile.HdxFilename + "'", "",
                 db.CallbackMethod, false, 5);
 
 

@@ -489,7 +489,7 @@ namespace QuateVo
 
             databus.ServiceName = "esq.RecordTypeTable";
             databus.CallbackMethod = processRelationshipTypeResp;
-            databus.SendQuery(databus.ServiceName, "R", "where=where esq.record_type.link_table='rct'", "", databus.CallbackMethod, false, 100);
+            databus.SendQuery(databus.ServiceName, "R", "where=esq.record_type.link_table='rct'", "", databus.CallbackMethod, false, 100);
         }
 
         private void processRelationshipTypeResp(HdxDataBus2 databus)
@@ -535,7 +535,7 @@ namespace QuateVo
 
             databus.ServiceName = "esq.RecordTypeTable";
             databus.CallbackMethod = processContractTypeResp;
-            databus.SendQuery(databus.ServiceName, "R", "where=where esq.record_type.link_table='ctd'", "", databus.CallbackMethod, false, 100);
+            databus.SendQuery(databus.ServiceName, "R", "where=esq.record_type.link_table='ctd'", "", databus.CallbackMethod, false, 100);
         }
 
         private void processContractTypeResp(HdxDataBus2 databus)

@@ -416,10 +416,7 @@ namespace QuateVo
 
         private static void processUserInfo(HdxDataBus2 databus)
         {
-            if (databus.ErrorMsg == null)
-            {
-                bValidate = true; 
-            }
+            bValidate = (databus.ErrorMsg == null);
         }
         public static bool  GetStaffGUID()
         {
@@ -443,6 +440,7 @@ namespace QuateVo
                     GetStaffCalendarGUID();
                     CheckSuperUser();
                     GetSystemDocumentType();
+                    Utils.GetRelatedPartyTypeList();
                     return (true);
                 }
                 else
@@ -468,10 +466,7 @@ namespace QuateVo
                 System.Collections.Hashtable[] recordSet = databus.HdxRecordSet;
                 StaffGUID = (string)recordSet[0]["esq.staff.guid"];
                 string staffAccess = (string)recordSet[0]["esq.staff.access_areas"];
-                if ((staffAccess != null) && (staffAccess.IndexOf("wordtemplates:N") >= 0))
-                {
-                    HasTemplateAccess = false;
-                }
+                HasTemplateAccess = !((staffAccess != null) && (staffAccess.IndexOf("wordtemplates:N") >= 0));
               
             }
 
@@ -679,6 +674,7 @@ namespace QuateVo
             if (databus.HdxRecordSet.Length >= 1)
             {
                 _validVersion = true;
+                IsVersion191Later = IsVersion191OrLater((string)databus.HdxRecordSet[0]["esq.server.version"]);
             }
             else
             {

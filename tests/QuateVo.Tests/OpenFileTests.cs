@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace QuateVo.Tests
+{
+    [Collection("AddIn")]
+    public class OpenFileTests
+    {
+        private readonly AddInFixture _fixture;
+
+        public OpenFileTests(AddInFixture fixture)
+        {
+            _fixture = fixture;
+            _fixture.Connect();
+        }
+
+        /// <summary>Ribbon Open: search, pick the matter and the letter, pick a revision row, Open.</summary>
+        public static HdxFile OpenRevision(AddInFixture fixture, int row)
+        {
+            HdxFile picked = null;
+            Dialogs dialogs = new Dialogs().On<OpenFile>(form =>
+            {
+                AddInFixture.Search(form, "smith");
+                AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cbMatterList"), "Smith v. Jones (2026-001)");
+                Assert.True(AddInFixture.Field<ComboBox>(form, "cmbContractList").Visible);
+                AddInFixture.Call(form, "cmbFileList_Enter", null, EventArgs.Empty);
+                ComboBox files = AddInFixture.Field<ComboBox>(form, "cmbFileList");
+                Assert.Equal(new[] { "Engagement Letter.docx" }, files.Items.Cast<HdxFile>().Select(f => f.Filename));
+                files.SelectedIndex = 0;
+                DataGridView grid = AddInFixture.Field<DataGridView>(form, "gridRevisionList");
+                Assert.True(grid.Visible);
+                grid.ClearSelection();
+                grid.Rows[row].Selected = true;
+                HdxFile inRow = (HdxFile)grid.Rows[row].DataBoundItem;
+                AddInFixture.Call(form, "btnOpen_Click", null, EventArgs.Empty);
+                picked = form.SelectedFile;
+                Assert.Same(inRow, picked);
+            });
+            dialogs.Run(() => fixture.Ribbon.btnOpen_Click(null));
+            Assert.Empty(dialogs.Messages);
+            return picked;
+        }
+
+        [Fact]
+        public void RevisionPickedInTheGridIsTheDocumentThatOpens()
+        {
+            HdxFile picked = OpenRevision(_fixture, 1);
+
+            Assert.Equal(picked.HdxFilename, _fixture.App.ActiveDocument.Name);
+            Assert.Equal(_fixture.Download("repository/files", picked.HdxFilename), _fixture.App.ActiveDocument.Text);
+            Assert.Contains(picked, ThisAddIn.GetActiveHdxFileList.Cast<HdxFile>());
+            Assert.Equal("1", picked.RevisionAttachmentGuid);
+        }
+    }
+}

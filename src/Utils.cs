@@ -150,9 +150,10 @@ namespace QuateVo
                 mail.Body = message + "\r\n" + exp.GetType().FullName + ": " + exp.Message + "\r\n" + exp.StackTrace;
 
                 SmtpClient smtpClient = new SmtpClient();
-                if (smtpClient.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory && !Path.IsPathRooted(smtpClient.PickupDirectoryLocation))
+                smtpClient.DeliveryMethod = smtpSettings.DeliveryMethod;
+                if (smtpSettings.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
                 {
-                    smtpClient.PickupDirectoryLocation = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, smtpClient.PickupDirectoryLocation);
+                    smtpClient.PickupDirectoryLocation = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, smtpSettings.SpecifiedPickupDirectory.PickupDirectoryLocation);
                     Directory.CreateDirectory(smtpClient.PickupDirectoryLocation);
                 }
                 smtpClient.Send(mail);

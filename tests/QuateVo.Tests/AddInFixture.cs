@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Word = Microsoft.Office.Interop.Word;
 using Xunit;
@@ -42,6 +43,7 @@ namespace QuateVo.Tests
             Directory.CreateDirectory(WorkDir);
             Directory.CreateDirectory(DownloadDir);
             Environment.SetEnvironmentVariable("USERPROFILE", Path.Combine(temp, "profile"));
+            Environment.SetEnvironmentVariable("userprofile", Path.Combine(temp, "profile"));
             Environment.CurrentDirectory = WorkDir;
 
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -73,7 +75,7 @@ namespace QuateVo.Tests
         /// </summary>
         public void Connect()
         {
-            if (!ThisAddIn.bSetup)
+            if (!ThisAddIn.bSetup || HdxConnectionParams.HdxURL != Url)
             {
                 HdxAddInConfig setupForm = new HdxAddInConfig();
                 Field<TextBox>(setupForm, "txtURI").Text = Url;
@@ -150,6 +152,17 @@ namespace QuateVo.Tests
             Call(form, "cbMatterList_KeyUp", null, new KeyEventArgs(Keys.Return));
         }
 
+        /// <summary>Closes a form as a user would: a list left dropped down is closed first (Mono keeps
+        /// its popup grabbing input otherwise).</summary>
+        public static void Close(Form form)
+        {
+            foreach (ComboBox combo in form.Controls.OfType<ComboBox>())
+            {
+                combo.DroppedDown = false;
+            }
+            form.Close();
+        }
+
         public void Dispose()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
@@ -179,6 +192,41 @@ namespace QuateVo.Tests
         private readonly List<Form> _seen = new List<Form>();
         public readonly List<string> Messages = new List<string>();
 
+        private void Look(Stopwatch watch)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (watch.Elapsed.TotalSeconds > 30)
+                {
+                    Messages.Add("timed out on " + form.GetType().Name);
+                    form.Close();
+                }
+                else if (form.Visible && !_seen.Contains(form))
+                {
+                    _seen.Add(form);
+                    if (_handlers.ContainsKey(form.GetType()))
+                    {
+                        try
+                        {
+                            _handlers[form.GetType()](form);
+                        }
+                        catch (Exception exp)
+                        {
+                            Messages.Add(form.GetType().Name + " failed: " + exp.Message);
+                            form.Close();
+                        }
+                    }
+                    else if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Messages.Add(form.Text + ": " + string.Join(" ", form.GetType()
+                            .GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form))));
+                        form.DialogResult = DialogResult.No;
+                    }
+                }
+            }
+        }
+
         public Dialogs On<T>(Action<T> handler) where T : Form
         {
             _handlers[typeof(T)] = form => handler((T)form);
@@ -187,44 +235,32 @@ namespace QuateVo.Tests
 
         public Dialogs Run(Action action)
         {
-            Timer timer = new Timer();
-            timer.Interval = 100;
+            // A background thread posts a look at the open forms to the UI thread ten times a second:
+            // Mono stops a Forms timer once the modal loop it ticked in ends.
+            Control ui = new Control();
+            ui.CreateControl();
             Stopwatch watch = Stopwatch.StartNew();
-            timer.Tick += (sender, e) =>
+            bool running = true;
+            Thread poster = new Thread(() =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                while (running)
                 {
-                    if (watch.Elapsed.TotalSeconds > 30)
-                    {
-                        Messages.Add("timed out on " + form.GetType().Name);
-                        form.Close();
-                    }
-                    else if (form.Visible && !_seen.Contains(form))
-                    {
-                        _seen.Add(form);
-                        if (_handlers.ContainsKey(form.GetType()))
-                        {
-                            _handlers[form.GetType()](form);
-                        }
-                        else if (form.GetType().Name.Contains("MessageBox"))
-                        {
-                            Messages.Add(form.Text + ": " + string.Join(" ", form.GetType()
-                                .GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
-                                .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form))));
-                            form.DialogResult = DialogResult.No;
-                        }
-                    }
+                    Thread.Sleep(100);
+                    ui.BeginInvoke((Action)(() => Look(watch)));
                 }
-            };
-            timer.Start();
+            });
+            poster.IsBackground = true;
+            poster.Start();
             try
             {
                 action();
             }
             finally
             {
-                timer.Stop();
-                timer.Dispose();
+                running = false;
+                poster.Join();
+                Application.DoEvents();
+                ui.Dispose();
             }
             return this;
         }

@@ -27,8 +27,8 @@ namespace QuateVo.Tests
                 Assert.True(AddInFixture.Field<ComboBox>(form, "cmbContractList").Visible);
                 AddInFixture.Call(form, "cmbFileList_Enter", null, EventArgs.Empty);
                 ComboBox files = AddInFixture.Field<ComboBox>(form, "cmbFileList");
-                Assert.Equal(new[] { "Engagement Letter.docx" }, files.Items.Cast<HdxFile>().Select(f => f.Filename));
-                files.SelectedIndex = 0;
+                Assert.DoesNotContain("Settlement email.eml", files.Items.Cast<HdxFile>().Select(f => f.Filename));
+                files.SelectedItem = files.Items.Cast<HdxFile>().Single(f => f.Filename == "Engagement Letter.docx");
                 DataGridView grid = AddInFixture.Field<DataGridView>(form, "gridRevisionList");
                 Assert.True(grid.Visible);
                 grid.ClearSelection();

@@ -302,7 +302,7 @@ namespace QuateVo
                 String repositoryName = GetRepositoryFilename(_hdxFile.Filename);
                 UploadToRepository(repositoryName);
 
-                String now = ToMilliseconds(DateTime.Now);
+                String now = Utils.GetMilSecondsFromLocalDateTime(DateTime.Now);
                 HdxDataBus2 db = new HdxDataBus2();
                 db.ServiceName = "esq.AttachmentTable";
                 db.Parameters["link_table"] = linkTable;
@@ -392,8 +392,8 @@ namespace QuateVo
                 db.Parameters["link_table"] = "mat";
                 db.Parameters["link_guid"] = _hdxFile.AssociatedMatterGuid;
                 db.Parameters["subject"] = "Edited " + _hdxFile.Filename;
-                db.Parameters["start_dtg"] = ToMilliseconds(_hdxFile.StartTime);
-                db.Parameters["end_dtg"] = ToMilliseconds(_hdxFile.EndTime);
+                db.Parameters["start_dtg"] = Utils.GetMilSecondsFromLocalDateTime(_hdxFile.StartTime);
+                db.Parameters["end_dtg"] = Utils.GetMilSecondsFromLocalDateTime(_hdxFile.EndTime);
                 db.CallbackMethod = new HdxDataBus2.ResponseHandler(processInsertEventResp);
                 db.SendQuery(db.ServiceName, "I", "", "", db.CallbackMethod, false, 1);
             }
@@ -433,15 +433,6 @@ namespace QuateVo
             webClient.Credentials = new NetworkCredential("iris", ConfigurationManager.AppSettings["irisPassword"]);
             String uploadURL = HdxConnectionParams.HdxURL.Replace("/SRB", "/esb/ext/repository/files/") + repositoryName;
             webClient.UploadData(uploadURL, "PUT", File.ReadAllBytes(_hdxFile.FullPath));
-        }
-
-        /// <summary>
-        /// Milliseconds since 1970 UTC, as the server keeps its dtg values.
-        /// </summary>
-        private static String ToMilliseconds(DateTime time)
-        {
-            DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            return ((long)(time.ToUniversalTime() - epoch).TotalMilliseconds).ToString();
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

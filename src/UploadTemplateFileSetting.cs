@@ -140,7 +140,7 @@ namespace QuateVo
                     db.Parameters["record_type_guid"] = docType;
                 }
                 db.Parameters["staff_guid"] = HdxAddInConfig.StaffGUID;
-                db.Parameters["dtg"] = ToMilliseconds(DateTime.Now);
+                db.Parameters["dtg"] = Utils.GetMilSecondsFromLocalDateTime(DateTime.Now);
                 db.CallbackMethod = new HdxDataBus2.ResponseHandler(processSaveTemplateResp);
 
                 if (templateGuid != null)
@@ -177,15 +177,6 @@ namespace QuateVo
         private void processSaveTemplateResp(HdxDataBus2 databus)
         {
             _lastErrorMsg = databus.ErrorMsg;
-        }
-
-        /// <summary>
-        /// Milliseconds since 1970 UTC, as the server keeps its dtg values.
-        /// </summary>
-        private static String ToMilliseconds(DateTime time)
-        {
-            DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            return ((long)(time.ToUniversalTime() - epoch).TotalMilliseconds).ToString();
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

@@ -122,9 +122,19 @@ namespace QuateVo
             return hdxFilename != null && hdxFilename.StartsWith("EML");
         }
 
+        private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// The server keeps times (dtg) as milliseconds since 1970 UTC.
+        /// </summary>
         public static DateTime GetLocalDateTimeFromMilSeconds(long milSeconds)
         {
-            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(milSeconds).ToLocalTime();
+            return Epoch.AddMilliseconds(milSeconds).ToLocalTime();
+        }
+
+        public static string GetMilSecondsFromLocalDateTime(DateTime time)
+        {
+            return ((long)(time.ToUniversalTime() - Epoch).TotalMilliseconds).ToString();
         }
 
         /// <summary>

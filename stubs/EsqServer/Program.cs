@@ -90,9 +90,9 @@ namespace EsqServer
                 if (!File.Exists(file)) SendText(ctx.Response, 404, "Not found");
                 else Send(ctx.Response, 200, "application/octet-stream", File.ReadAllBytes(file));
             }
-            else if (req.HttpMethod == "PUT" || req.HttpMethod == "POST")
+            else if (req.HttpMethod == "PUT")
             {
-                File.WriteAllBytes(file, Unwrap(body, req.ContentType));
+                File.WriteAllBytes(file, body);
                 SendText(ctx.Response, 200, "OK");
             }
             else SendText(ctx.Response, 405, "Method not allowed");
@@ -107,23 +107,6 @@ namespace EsqServer
             catch (FormatException) { return false; }
             int c = pair.IndexOf(':');
             return c > 0 && pair.Substring(0, c) == "iris" && pair.Substring(c + 1) == _irisPassword;
-        }
-
-        // The body as sent; a multipart/form-data upload (WebClient.UploadFile) gives its first part.
-        static byte[] Unwrap(byte[] body, string contentType)
-        {
-            if (contentType == null || !contentType.StartsWith("multipart/form-data")) return body;
-            int b = contentType.IndexOf("boundary=");
-            if (b < 0) return body;
-            string boundary = contentType.Substring(b + 9).Trim('"');
-            string latin = Encoding.GetEncoding("ISO-8859-1").GetString(body); // one char per byte
-            int start = latin.IndexOf("\r\n\r\n");
-            int end = latin.IndexOf("\r\n--" + boundary, start < 0 ? 0 : start);
-            if (start < 0 || end < 0) return body;
-            start += 4;
-            var part = new byte[end - start];
-            Array.Copy(body, start, part, 0, part.Length);
-            return part;
         }
 
         // application/x-www-form-urlencoded; a repeated name keeps its last value.

@@ -44,6 +44,32 @@ namespace QuateVo.Tests
         }
 
         [Fact]
+        public void MatterInfoShowsThePickedMattersRecord()
+        {
+            string[] shown = null;
+            Dialogs dialogs = new Dialogs()
+                .On<OpenFile>(form =>
+                {
+                    AddInFixture.Search(form, "brown");
+                    AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cbMatterList"), "Estate of Brown (2026-002)");
+                    AddInFixture.Call(form, "btnMatterInfo_Click", null, EventArgs.Empty);
+                    AddInFixture.Call(form, "btnCancel_Click", null, EventArgs.Empty);
+                })
+                .On<MatterDetail>(form =>
+                {
+                    Assert.Equal("Estate of Brown (2026-002)", form.Text);
+                    shown = AddInFixture.Field<ListView>(form, "lvMatterDetail").Items.Cast<ListViewItem>()
+                        .Select(i => i.Text + "=" + i.SubItems[1].Text).ToArray();
+                    form.Close();
+                });
+            dialogs.Run(() => _fixture.Ribbon.btnOpen_Click(null));
+
+            Assert.Empty(dialogs.Messages);
+            Assert.Contains("name=Estate of Brown", shown);
+            Assert.Contains("matter_number=2026-002", shown);
+        }
+
+        [Fact]
         public void RevisionPickedInTheGridIsTheDocumentThatOpens()
         {
             HdxFile picked = OpenRevision(_fixture, 1);

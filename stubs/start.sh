@@ -17,4 +17,4 @@ for i in $(seq 1 50); do
   sleep 0.2
 done
 cd "$home/work"
-USERPROFILE="$home/profile" MONO_IOMAP=all mono "$root/stubs/WordHost/bin/Debug/net48/WordHost.exe" ${doc:+"$doc"}
+USERPROFILE="$home/profile" userprofile="$home/profile" MONO_IOMAP=all mono "$root/stubs/WordHost/bin/Debug/net48/WordHost.exe" ${doc:+"$doc"}

@@ -78,10 +78,10 @@ namespace QuateVo
                 {
                     cbDocTypeList.Items.Add(guid);
                 }
+                // Setting the index to 0 raises SelectedIndexChanged, which fills the template list.
+                // Without a type list the box stays empty and the full template list stays.
+                cbDocTypeList.SelectedIndex = 0;
             }
-            // Setting the index to 0 raises SelectedIndexChanged, which fills the template list.
-            // If the type list is null, the box is empty and index 0 throws.
-            cbDocTypeList.SelectedIndex = 0;
 
         }
         private void btnGenerate_Click(object sender, EventArgs e)
@@ -258,7 +258,7 @@ namespace QuateVo
             System.Collections.Hashtable[] resultSet = ((HdxDataBus2)databus).HdxRecordSet;
             for (int i = 0; i < resultSet.Length; i++)
             {
-                outputDoc = (String)resultSet[0]["file_name"];
+                outputDoc = (String)resultSet[i]["file_name"];
             }
             // A null outputDoc means the server returned no row with a file name, so the user is
             // told that no file was generated.
@@ -350,7 +350,7 @@ namespace QuateVo
             if (file != null)
             {
                 WebClient myWebClient = new WebClient();
-                string pwd = ConfigurationManager.AppSettings["irisPassword"];
+                string pwd = Utils.Unprotect(ConfigurationManager.AppSettings["irisPassword"]);
                 myWebClient.Credentials = new NetworkCredential("iris", pwd);
                 string hdx_url = HdxConnectionParams.HdxURL.Replace("/SRB", "/esb/ext/repository/files/");
                 
@@ -363,7 +363,7 @@ namespace QuateVo
                     {
                         string partFilename = myFilenamePartList[1];
                         int pos = partFilename.LastIndexOf(".");
-                        string extension = partFilename.Substring(pos);
+                        string extension = pos >= 0 ? partFilename.Substring(pos) : "";
                         file.HdxFilename = file.HdxFilename+"~.odt";
                     }
                 }
@@ -399,10 +399,10 @@ namespace QuateVo
                 {
                     MessageBox.Show("Error downloading file: " + file.Filename + "\n\nDownload location:  " + System.IO.Path.Combine(downloadPath, file.HdxFilename) + "\n\nCheck download location permissions or your template probably has an error and it failed to generate, please check permissions and your template and try again.\n\n" + ex.Message + "\n" + ex.StackTrace);
                     if (ex.InnerException != null) MessageBox.Show("Inner Exception:" + ex.InnerException.Message + "\n" + ex.InnerException.StackTrace);
+                    localPath = null;
                 }
-                // localPath is null when the download failed before a path was chosen, so Word is
-                // not asked to open anything. If the path was set but the download itself failed,
-                // the code carries on to the open call.
+                // localPath is null when the download failed, so Word is not asked to open
+                // anything and the file does not join the active list.
                 if (localPath == null) return;
                 object filename = localPath;
                 // Missing.Value fills every optional Interop argument, so Word applies its own
@@ -611,6 +611,7 @@ namespace QuateVo
                 cmbPartyTypes.ValueMember = "Value";
                 cmbPartyTypes.Sorted = true;
                 cmbPartyTypes.Text = "";
+                _selectedContactTypeGuid = null;
             }
 
         }
@@ -660,10 +661,11 @@ namespace QuateVo
                     //check to see if it exists in the hashtable
                     if (_matterList.ContainsKey(_inputText))
                     {
+                        // The typed matter is selected as a pick would be, which also reloads its
+                        // party types and contacts.
+                        cbMatterList.SelectedItem = _inputText;
                         _selectedMatterLabel = _inputText;
                         _selectedMatterGuid = (String)_matterList[_inputText];
-                        // Unlike the drop-down selection, this path reloads forms and contracts
-                        // but not contacts or party types.
                         GetFormList();
                         if (_formList.Count > 0)
                         {
@@ -746,6 +748,7 @@ namespace QuateVo
             {
                 MatterDetail md = new MatterDetail(_selectedMatterGuid, _selectedMatterLabel);
                 md.ShowDialog(this);
+                md.Dispose();
             }
             else
             {
@@ -819,9 +822,9 @@ namespace QuateVo
                     // is added after a '|'. Rows with no contact guid are skipped.
                     list_key = firstName + " " + lastName + " (" + contacttype + ")";
                     if (invoiceName.Length > 0) list_key = list_key + "|" + invoiceName;
-                    // Hashtable.Add throws on a duplicate key, so a contact returned twice for the
-                    // matter fails here.
-                    _contactList.Add(contact_key, list_key);
+                    // A contact linked to the matter under two party types is returned twice; it
+                    // is listed once, under the last of them.
+                    _contactList[contact_key] = list_key;
                 }
             }
 

@@ -550,7 +550,7 @@ namespace QuateVo
                 List<NameValuePair> comboBoxItems = new List<NameValuePair>();
                 NameValuePair blankItem = new NameValuePair();
                 // A single space gives the blank entry a visible row. Its empty Value makes
-                // cbContractType_SelectedIndexChanged fall back to the matter fields.
+                // cbContractType_SelectedIndexChanged show the contract fields.
                 blankItem.Name = " ";
                 blankItem.Value = "";
 
@@ -957,7 +957,7 @@ namespace QuateVo
 
         /// <summary>
         /// A chosen contract type shows that type's contract detail fields, fetched once per type
-        /// guid. The blank entry shows the matter fields instead.
+        /// guid. The blank entry shows the contract fields again.
         /// </summary>
         private void cbContractType_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -986,13 +986,13 @@ namespace QuateVo
             }
             else
             {
-                if (_matterMergeFields != null && _matterMergeFields.Count > 0)
+                if (_contractMergeFields != null && _contractMergeFields.Count > 0)
                 {
-                    ProcessMergeFields(_matterMergeFields);
+                    ProcessMergeFields(_contractMergeFields);
                 }
                 else
                 {
-                    GetMergeFields("mat", "");
+                    GetMergeFields("crt", "");
                 }
             }
         }

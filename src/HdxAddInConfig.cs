@@ -263,19 +263,19 @@ namespace QuateVo
                 if (iPos < 0)
                 {
                     iPos = _serverURL.ToLower().IndexOf("milanix.net/index.html?frm=");
-                    int endPos = _serverURL.ToLower().IndexOf("&", iPos + 30);
+                    int endPos = _serverURL.ToLower().IndexOf("&", iPos + 27);
                     if (endPos < 0)
                         endPos = _serverURL.Length;
-                    _domain = _serverURL.ToLower().Substring(iPos + 30, endPos - iPos - 30);
-                    _serverURL = _serverURL.ToLower().Substring(0, iPos + 15);
+                    _domain = _serverURL.ToLower().Substring(iPos + 27, endPos - iPos - 27);
+                    _serverURL = _serverURL.ToLower().Substring(0, iPos + 12);
                 }
                 else
                 {
-                    int endPos = _serverURL.ToLower().IndexOf("&", iPos + 20);
+                    int endPos = _serverURL.ToLower().IndexOf("&", iPos + 17);
                     if (endPos < 0)
                         endPos = _serverURL.Length;
-                    _domain = _serverURL.ToLower().Substring(iPos + 20, endPos - iPos - 20);
-                    _serverURL = _serverURL.ToLower().Substring(0, iPos + 15);
+                    _domain = _serverURL.ToLower().Substring(iPos + 17, endPos - iPos - 17);
+                    _serverURL = _serverURL.ToLower().Substring(0, iPos + 12);
                 }
             }
             _irisPassword = this.txtIRISPwd.Text.Trim();
@@ -287,9 +287,10 @@ namespace QuateVo
             
             // No changes.  Just exit.
             if ((ThisAddIn.bSetup) && (String.Compare(_serverURL, ConfigurationManager.AppSettings["URL"], true) == 0) &&
-                 (String.Compare(_irisPassword, ConfigurationManager.AppSettings["irisPassword"], true) == 0) &&
+                (String.Compare(_domain, ConfigurationManager.AppSettings["domain"], true) == 0) &&
+                 (String.Compare(_irisPassword, Utils.Unprotect(ConfigurationManager.AppSettings["irisPassword"]), false) == 0) &&
                 (String.Compare(_userName, ConfigurationManager.AppSettings["username"], true) == 0) &&
-                (String.Compare(_userPassword, ConfigurationManager.AppSettings["password"], true) == 0))
+                (String.Compare(_userPassword, Utils.Unprotect(ConfigurationManager.AppSettings["password"]), false) == 0))
             {
                 Close();
                 this.Dispose();
@@ -306,9 +307,9 @@ namespace QuateVo
 
                 connectionConfig.AppSettings.Settings["username"].Value = _userName;
 
-                connectionConfig.AppSettings.Settings["password"].Value = _userPassword;
+                connectionConfig.AppSettings.Settings["password"].Value = Utils.Protect(_userPassword);
 
-                connectionConfig.AppSettings.Settings["irisPassword"].Value = _irisPassword;
+                connectionConfig.AppSettings.Settings["irisPassword"].Value = Utils.Protect(_irisPassword);
 
                 connectionConfig.AppSettings.Settings["domain"].Value = _domain;
 
@@ -326,8 +327,8 @@ namespace QuateVo
                     reg.Write("url", _serverURL);
                     reg.Write("domain", _domain);
                     reg.Write("username", _userName);
-                    reg.Write("password", _userPassword);
-                    reg.Write("iris_password", _irisPassword);
+                    reg.Write("password", Utils.Protect(_userPassword));
+                    reg.Write("iris_password", Utils.Protect(_irisPassword));
                 }
                    catch (Exception exp)
                  { Utils.SendErrorEmail("Exception caught in RegistryUtil:", exp); }
@@ -360,9 +361,9 @@ namespace QuateVo
             {
                 _serverURL = ConfigurationManager.AppSettings["URL"];
                 _domain = ConfigurationManager.AppSettings["domain"];
-                _irisPassword = ConfigurationManager.AppSettings["irisPassword"];
+                _irisPassword = Utils.Unprotect(ConfigurationManager.AppSettings["irisPassword"]);
                 _userName = ConfigurationManager.AppSettings["username"];
-                _userPassword = ConfigurationManager.AppSettings["password"];
+                _userPassword = Utils.Unprotect(ConfigurationManager.AppSettings["password"]);
             }
 
             HdxConnectionParams.HdxSiteID = "SITE_ID_PLACEHOLDER";
@@ -381,8 +382,9 @@ namespace QuateVo
                         {
                             HttpWebRequest Req = (HttpWebRequest)System.Net.WebRequest.Create("https://app" + iNum.ToString() + ".milanix.net/" + _domain.ToLower() + "/favicon.png");
                             HttpWebResponse Res = (HttpWebResponse)Req.GetResponse();
+                            HttpStatusCode status = Res.StatusCode;
                             Res.Close();
-                            if (Res.StatusCode == HttpStatusCode.OK)
+                            if (status == HttpStatusCode.OK)
                             {
                                 bFound = true;
                                 _serverURL = "https://app" + iNum.ToString() + ".milanix.net/" + _domain.ToLower() + "/esq"; 
@@ -690,8 +692,8 @@ namespace QuateVo
             txtDomain.Text = ConfigurationManager.AppSettings["domain"];
             txtUsername.Text = ConfigurationManager.AppSettings["username"];
 
-            txtPassword.Text = ConfigurationManager.AppSettings["password"];
-            txtIRISPwd.Text = ConfigurationManager.AppSettings["irisPassword"];
+            txtPassword.Text = Utils.Unprotect(ConfigurationManager.AppSettings["password"]);
+            txtIRISPwd.Text = Utils.Unprotect(ConfigurationManager.AppSettings["irisPassword"]);
             lblComplete.Visible = false;
 
            
@@ -705,13 +707,13 @@ namespace QuateVo
                 txtUsername.Text = regUtil.Read("username");
 
             if (String.IsNullOrEmpty(txtPassword.Text))
-                txtPassword.Text = regUtil.Read("password");
+                txtPassword.Text = Utils.Unprotect(regUtil.Read("password"));
 
             if (String.IsNullOrEmpty(txtDomain.Text))
                 txtDomain.Text = regUtil.Read("domain");
 
             if (String.IsNullOrEmpty(txtIRISPwd.Text))
-                txtIRISPwd.Text = regUtil.Read("iris_password");
+                txtIRISPwd.Text = Utils.Unprotect(regUtil.Read("iris_password"));
             Version ver = Assembly.GetExecutingAssembly().GetName().Version;
             string ver_str = "Version: " + ver.Major.ToString() + "." + ver.Minor.ToString() + "." + ver.Build.ToString() + "." + ver.Revision.ToString();
             this.Text = this.Text + "  " + ver_str;

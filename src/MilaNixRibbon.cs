@@ -77,7 +77,7 @@ namespace QuateVo
                     if (openfileForm.SelectedFile != null)
                     {
                         WebClient webClient = new WebClient();
-                        string _password = System.Configuration.ConfigurationManager.AppSettings["irisPassword"];
+                        string _password = Utils.Unprotect(System.Configuration.ConfigurationManager.AppSettings["irisPassword"]);
                         webClient.Credentials = new NetworkCredential("iris", _password);
                         String downloadURL = HdxConnectionParams.HdxURL.Replace("/SRB", "/esb/ext/repository/files/");
 
@@ -89,7 +89,7 @@ namespace QuateVo
                             {
                                 String originalFilename = splitStrings[1];
                                 int ext = originalFilename.LastIndexOf(".");
-                                String extension = originalFilename.Substring(ext);
+                                String extension = ext >= 0 ? originalFilename.Substring(ext) : "";
                                 openfileForm.SelectedFile.HdxFilename += "~" + extension;
                             }
                         }
@@ -112,6 +112,7 @@ namespace QuateVo
                         {
                             MessageBox.Show("Error downloading or openning file:" + openfileForm.SelectedFile.Filename + "\n" + exp1.Message + "\n Make sure you don't have the file open already.");
                         }
+                        webClient.Dispose();
                     } //openfileForm.SelectedFile != null                
                     
                 }
@@ -146,7 +147,7 @@ namespace QuateVo
                     if (openTemplateForm.SelectedFile != null)
                     {
                         WebClient webClient = new WebClient();
-                        string _password = System.Configuration.ConfigurationManager.AppSettings["irisPassword"];
+                        string _password = Utils.Unprotect(System.Configuration.ConfigurationManager.AppSettings["irisPassword"]);
                         webClient.Credentials = new NetworkCredential("iris", _password);
                         String downloadURL = HdxConnectionParams.HdxURL.Replace("/SRB", "/esb/ext/doc_templates/");
                         string localTemplatePath = GetLocalDownloadPath(openTemplateForm.SelectedFile.HdxFilename);
@@ -162,6 +163,7 @@ namespace QuateVo
                         {
                             MessageBox.Show("Error downloading file:" + openTemplateForm.SelectedFile.Filename + "\nMake sure you don't have the same file open and you have entered correct IRIS password.\n" + exp1.Message);
                         }
+                        webClient.Dispose();
 
                         // Opens the file even if the download failed, so an older local copy may
                         // be opened; an error here goes to the outer catch.

@@ -462,9 +462,11 @@ namespace QuateVo
                 if (_matterList.Count > 0)
                 {
                     // Matching is on the exact trimmed display text, which is the Hashtable key,
-                    // so a partial name triggers a new search instead.
+                    // so a partial name triggers a new search instead. An exact name is selected
+                    // as a pick would be, which loads that matter's contracts.
                     if(_matterList.ContainsKey(_inputText)==true)
                     {
+                        cbMatterList.SelectedItem = _inputText;
                         _selectedMatterLabel = _inputText;
                         _selectedMatterGuid = (String)_matterList[_inputText];
                         cmbFileList.Enabled = true;
@@ -517,6 +519,7 @@ namespace QuateVo
                     width = newWidth;
                 }
             }
+            g.Dispose();
             senderComboBox.DropDownWidth = width;
         }
 
@@ -529,6 +532,9 @@ namespace QuateVo
         {
             String item = (String)cbDocTypeList.SelectedItem;
             _selectedDocType = "";
+            _selectedDocSubType = "";
+            lblSubtype.Visible = false;
+            cbDocSubTypeList.Visible = false;
 
             // A chosen type reloads the subtypes for that type. If there are none, the subtype
             // filter is cleared and hidden.
@@ -620,6 +626,7 @@ namespace QuateVo
             {
                 MatterDetail viewer = new MatterDetail(_selectedMatterGuid, _selectedMatterLabel);
                 viewer.ShowDialog(this);
+                viewer.Dispose();
             }
             else
             {

@@ -430,7 +430,7 @@ namespace QuateVo
         private void UploadToRepository(String repositoryName)
         {
             WebClient webClient = new WebClient();
-            webClient.Credentials = new NetworkCredential("iris", ConfigurationManager.AppSettings["irisPassword"]);
+            webClient.Credentials = new NetworkCredential("iris", Utils.Unprotect(ConfigurationManager.AppSettings["irisPassword"]));
             String uploadURL = HdxConnectionParams.HdxURL.Replace("/SRB", "/esb/ext/repository/files/") + repositoryName;
             webClient.UploadData(uploadURL, "PUT", File.ReadAllBytes(_hdxFile.FullPath));
         }

@@ -114,7 +114,7 @@ namespace QuateVo
                 String docType = GetSelectedDocType();
 
                 WebClient webClient = new WebClient();
-                webClient.Credentials = new NetworkCredential("iris", ConfigurationManager.AppSettings["irisPassword"]);
+                webClient.Credentials = new NetworkCredential("iris", Utils.Unprotect(ConfigurationManager.AppSettings["irisPassword"]));
                 String uploadURL = HdxConnectionParams.HdxURL.Replace("/SRB", "/esb/ext/doc_templates/") + _hdxFile.Filename;
                 webClient.UploadData(uploadURL, "PUT", File.ReadAllBytes(_hdxFile.FullPath));
 

@@ -4,6 +4,8 @@ using System.Configuration;
 using System.IO;
 using System.Net.Configuration;
 using System.Net.Mail;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
@@ -144,6 +146,31 @@ namespace QuateVo
         public static string ParseFilename(string filename)
         {
             return Regex.Replace(filename, "[~#%&+/\\\\:*?\"<>|']", "_");
+        }
+
+        /// <summary>
+        /// A password as it is saved in the config file and the registry: encrypted for the current
+        /// Windows user (DPAPI), in Base64.
+        /// </summary>
+        public static string Protect(string value)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// The password that Protect saved; a value saved before passwords were protected is returned
+        /// as it is.
+        /// </summary>
+        public static string Unprotect(string value)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                return value;
+            }
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ INSERT INTO esq.record_type VALUES
  (1, 'doc', 'Correspondence'), (2, 'doc', 'Pleading'),
  (3, 'mat', 'Litigation'), (4, 'mat', 'Estate Planning'),
  (5, 'rct', 'Client'), (6, 'rct', 'Opposing Counsel'),
- (7, 'ctd', 'Service Agreement');
+ (7, 'ctd', 'Service Agreement'), (8, 'rct', 'Beneficiary');
 INSERT INTO esq.record_subtype VALUES (1, 1, 'Letter'), (2, 1, 'Memo');
 
 INSERT INTO esq.division VALUES (1, 'Litigation Group', '555-0300');
@@ -58,7 +58,7 @@ INSERT INTO esq.contact VALUES
  (1, 'John', 'Q', 'Smith', '', 'john.smith@example.com', '555-1001', '10 Oak Lane', 'Springfield', 'IL', '62702'),
  (2, 'Mary', NULL, 'Jones', '', 'mary.jones@example.com', '555-1002', '20 Elm Road', 'Springfield', 'IL', '62703'),
  (3, 'Robert', NULL, 'Brown', '', 'robert.brown@example.com', '555-1003', '30 Pine Court', 'Shelbyville', 'IL', '62565');
-INSERT INTO esq.contact_list VALUES (1, 1, 'mat', 1, 5), (2, 2, 'mat', 1, 6), (3, 3, 'mat', 2, 5);
+INSERT INTO esq.contact_list VALUES (1, 1, 'mat', 1, 5), (2, 2, 'mat', 1, 6), (3, 3, 'mat', 2, 5), (4, 3, 'mat', 2, 8);
 INSERT INTO esq.form VALUES (1, 'mat', 1, 'Intake Form', 'Client intake, first meeting');
 INSERT INTO esq.contract VALUES (1, 1, 'SA-100', 7, 1500.5, '2026-01-15');
 INSERT INTO esq.custom_field VALUES (1, 'mat', 3, 'court'), (2, 'ctd', 7, 'term_months');

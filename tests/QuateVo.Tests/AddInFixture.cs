@@ -145,10 +145,11 @@ namespace QuateVo.Tests
             combo.SelectedItem = item;
         }
 
-        /// <summary>Types text into a matter search box and presses Enter, as the forms expect.</summary>
+        /// <summary>Types text into a matter search box and presses Enter, as the forms expect. The text
+        /// goes into the box's edit field (Mono's textbox_ctrl), so the list's selection stays as it was.</summary>
         public static void Search(object form, string text)
         {
-            Field<ComboBox>(form, "cbMatterList").Text = text;
+            Field<TextBox>(Field<ComboBox>(form, "cbMatterList"), "textbox_ctrl").Text = text;
             Call(form, "cbMatterList_KeyUp", null, new KeyEventArgs(Keys.Return));
         }
 
@@ -183,7 +184,8 @@ namespace QuateVo.Tests
 
     /// <summary>
     /// Answers the add-in's modal dialogs while a ribbon action runs: each form of a handled type is
-    /// handed to its handler once it shows; every message box is recorded and answered No (OK where it has no No). After 30 s every
+    /// handed to its handler once it shows; every message box is recorded and answered No (OK where it has no No), and so is
+    /// an exception that a form's event lets through, which Word would show in its own error box. After 30 s every
     /// form is closed, so no test is left waiting on a dialog.
     /// </summary>
     public class Dialogs
@@ -251,12 +253,15 @@ namespace QuateVo.Tests
             });
             poster.IsBackground = true;
             poster.Start();
+            ThreadExceptionEventHandler unhandled = (sender, e) => Messages.Add("Unhandled: " + e.Exception.Message);
+            Application.ThreadException += unhandled;
             try
             {
                 action();
             }
             finally
             {
+                Application.ThreadException -= unhandled;
                 running = false;
                 poster.Join();
                 Application.DoEvents();

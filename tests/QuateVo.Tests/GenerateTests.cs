@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -27,7 +28,7 @@ namespace QuateVo.Tests
                 {
                     AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cbDocTypeList"), "Correspondence");
                     AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cbTemplateList"), "Engagement Template.odt");
-                    AddInFixture.Search(form, "jones");
+                    AddInFixture.Search(form, "2026");
                     AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cbMatterList"), "Smith v. Jones (2026-001)");
                     work(form);
                 }
@@ -71,6 +72,62 @@ namespace QuateVo.Tests
 
             Assert.Contains("either a Form or a Contract", Assert.Single(dialogs.Messages));
             Assert.Equal(files, ThisAddIn.GetActiveHdxFileList.Count);
+        }
+
+        [Fact]
+        public void TypingAnotherMattersNameDropsTheContactAndPartyTypePickedForTheFirst()
+        {
+            Dialogs dialogs = Generate(form =>
+            {
+                AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cmbPartyTypes"), "Opposing Counsel");
+                AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cmbContactList"), "Mary Jones (Opposing Counsel)");
+                AddInFixture.Search(form, "Estate of Brown (2026-002)");
+                // Robert Brown is linked to the estate twice, as client and as beneficiary.
+                Assert.StartsWith("Robert Brown (", Assert.Single(AddInFixture.Field<ComboBox>(form, "cmbContactList").Items.Cast<object>()).ToString());
+                AddInFixture.Call(form, "btnGenerate_Click", null, EventArgs.Empty);
+            });
+
+            Assert.Empty(dialogs.Messages);
+            Assert.Contains("Dear Robert Brown,", _fixture.App.ActiveDocument.Text);
+            Assert.Contains("Re: Estate of Brown (2026-002)", _fixture.App.ActiveDocument.Text);
+        }
+
+        [Fact]
+        public void WithoutADocumentTypeListEveryTemplateIsOffered()
+        {
+            SortedList types = HdxAddInConfig.DocumentTypeList;
+            HdxAddInConfig.DocumentTypeList = null;
+            try
+            {
+                Dialogs dialogs = new Dialogs().Run(() =>
+                {
+                    _fixture.Ribbon.btnGenerate_Click(null);
+                    DocumentMerge form = Application.OpenForms.OfType<DocumentMerge>().Last();
+                    string[] templates = AddInFixture.Field<ComboBox>(form, "cbTemplateList").Items.Cast<object>().Select(t => t.ToString()).ToArray();
+                    AddInFixture.Close(form);
+                    Assert.Contains("Engagement Template.odt", templates);
+                    Assert.Contains("Pleading Template.odt", templates);
+                });
+                Assert.Empty(dialogs.Messages);
+            }
+            finally
+            {
+                HdxAddInConfig.DocumentTypeList = types;
+            }
+        }
+
+        [Fact]
+        public void GeneratedNameWithoutAnExtensionIsFetchedAsOdt()
+        {
+            HdxFile file = new HdxFile();
+            file.Filename = "Memo";
+            // An older server's name: no extension field, and a display name with no dot.
+            file.HdxFilename = "20260301090000000~Memo~Memo~alice";
+
+            Dialogs dialogs = new Dialogs().Run(() => AddInFixture.Call(new DocumentMerge(), "OpenGeneratedFile", file));
+
+            // The server has no such file, so the download fails and names the file it asked for.
+            Assert.Contains("20260301090000000~Memo~Memo~alice~.odt", dialogs.Messages.First());
         }
     }
 }

@@ -79,5 +79,26 @@ namespace QuateVo.Tests
             Assert.Contains(picked, ThisAddIn.GetActiveHdxFileList.Cast<HdxFile>());
             Assert.Equal("1", picked.RevisionAttachmentGuid);
         }
+
+        [Fact]
+        public void TypingAnotherMattersNameListsThatMattersFilesNotThePickedContracts()
+        {
+            string[] listed = null;
+            Dialogs dialogs = new Dialogs().On<OpenFile>(form =>
+            {
+                AddInFixture.Search(form, "2026");
+                AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cbMatterList"), "Smith v. Jones (2026-001)");
+                AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cmbContractList"), "SA-100");
+                AddInFixture.Search(form, "Estate of Brown (2026-002)");
+                AddInFixture.Call(form, "cmbFileList_Enter", null, EventArgs.Empty);
+                listed = AddInFixture.Field<ComboBox>(form, "cmbFileList").Items.Cast<HdxFile>().Select(f => f.Filename).ToArray();
+                AddInFixture.Call(form, "btnCancel_Click", null, EventArgs.Empty);
+            });
+            dialogs.Run(() => _fixture.Ribbon.btnOpen_Click(null));
+
+            Assert.Empty(dialogs.Messages);
+            Assert.Contains("Estate memo.docx", listed);
+            Assert.DoesNotContain("Service agreement.docx", listed);
+        }
     }
 }

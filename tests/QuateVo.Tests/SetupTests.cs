@@ -1,5 +1,9 @@
+using System;
 using System.Configuration;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using Xunit;
 
@@ -39,20 +43,56 @@ namespace QuateVo.Tests
 
             Assert.True(ThisAddIn.bSetup);
             Assert.Equal(_fixture.Url, ConfigurationManager.AppSettings["URL"]);
-            Assert.Equal(AddInFixture.IrisPassword, ConfigurationManager.AppSettings["irisPassword"]);
+            Assert.Equal(AddInFixture.IrisPassword, Utils.Unprotect(ConfigurationManager.AppSettings["irisPassword"]));
+            string saved = File.ReadAllText(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath);
+            Assert.DoesNotContain(AddInFixture.IrisPassword, saved);
+            Assert.DoesNotContain("alice-pw", saved);
             Assert.Equal("alice", new RegistryUtil().Read("username"));
+            Assert.NotEqual("alice-pw", new RegistryUtil().Read("password"));
+            Assert.Equal("alice-pw", Utils.Unprotect(new RegistryUtil().Read("password")));
             Assert.Equal("1", HdxAddInConfig.StaffGUID);
             Assert.Equal("1", HdxAddInConfig.StaffCalendarGUID);
             Assert.True(HdxAddInConfig.IsSuperUser);
             Assert.True(HdxAddInConfig.IsVersion191Later);
             Assert.Equal(new[] { "Correspondence", "Pleading" }, HdxAddInConfig.DocumentTypeNameList.Cast<string>());
-            Assert.Equal(2, ThisAddIn.RelatedPartyTypeList.Count);
+            Assert.Equal(3, ThisAddIn.RelatedPartyTypeList.Count);
 
             // The next start reads the saved settings again.
             ThisAddIn.bSetup = false;
             HdxAddInConfig.ServerURL = null;
             ThisAddIn.CheckSetup();
             Assert.True(ThisAddIn.bSetup);
+        }
+
+        [Fact]
+        public void CloudAddressGivesTheFirmNameAndTheServer()
+        {
+            _fixture.Connect();
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            // The server probe goes to a closed port on this machine, not to the cloud.
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            try
+            {
+                foreach (string url in new[] { "https://www.milanix.net/?frm=Acme&lang=en", "https://www.milanix.net/index.html?frm=acme" })
+                {
+                    HdxAddInConfig setupForm = new HdxAddInConfig();
+                    AddInFixture.Field<TextBox>(setupForm, "txtURI").Text = url;
+                    AddInFixture.Field<TextBox>(setupForm, "txtUsername").Text = "alice";
+                    AddInFixture.Field<TextBox>(setupForm, "txtPassword").Text = "alice-pw";
+                    AddInFixture.Field<TextBox>(setupForm, "txtIRISPwd").Text = AddInFixture.IrisPassword;
+                    Dialogs dialogs = new Dialogs().Run(() => AddInFixture.Call(setupForm, "btnSave_Click", null, EventArgs.Empty));
+
+                    Assert.Contains("Setup failed", Assert.Single(dialogs.Messages));
+                    Assert.Equal("acme", HdxAddInConfig.Domain);
+                    Assert.Equal("https://www.milanix.net/", HdxAddInConfig.ServerURL);
+                }
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+                HdxAddInConfig.ServerURL = _fixture.Url;
+                HdxAddInConfig.Domain = "";
+            }
         }
 
         [Fact]

@@ -63,11 +63,13 @@ namespace QuateVo.Tests
             {
                 AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cbTableList"), "Contact");
                 ComboBox roles = AddInFixture.Field<ComboBox>(form, "cbRoles");
-                Assert.Equal(new[] { "Client", "Opposing Counsel" }, roles.Items.Cast<object>().Skip(1).Select(r => r.ToString()));
+                Assert.Equal(new[] { "Client", "Opposing Counsel", "Beneficiary" }, roles.Items.Cast<object>().Skip(1).Select(r => r.ToString()));
                 AddInFixture.Pick(roles, "Client");
                 Assert.Contains("<<con_5.first_name>>", AddInFixture.Field<ListBox>(form, "lstFields").Items.Cast<NameValuePair>().Select(f => f.Value));
 
                 AddInFixture.Pick(AddInFixture.Field<ComboBox>(form, "cbTableList"), "Contract");
+                // The type list binds with its blank entry picked, which keeps the contract's own fields.
+                Assert.Contains("<<crt.contract_number>>", AddInFixture.Field<ListBox>(form, "lstFields").Items.Cast<NameValuePair>().Select(f => f.Value));
                 ComboBox contractTypes = AddInFixture.Field<ComboBox>(form, "cbContractType");
                 AddInFixture.Pick(contractTypes, "Service Agreement");
                 Assert.Contains("<<ctd.term_months>>", AddInFixture.Field<ListBox>(form, "lstFields").Items.Cast<NameValuePair>().Select(f => f.Value));
